@@ -45,7 +45,7 @@ public class cls_buttons_ctrl : MonoBehaviour {
 					AudioListener.volume = 0;
 					GetComponentInChildren<UISprite>().color = Color.grey;
 				} else {
-					AudioListener.volume = PlayerPrefs.GetFloat(_cls.Pp_sound);
+					AudioListener.volume = 1;
 					GetComponentInChildren<UISprite>().color = Color.white;
 				}
 				PlayerPrefs.SetFloat(_cls.Pp_sound, AudioListener.volume);
@@ -53,10 +53,10 @@ public class cls_buttons_ctrl : MonoBehaviour {
 			case "btn_pause":
 				GameObject.Find("Buttons").transform.localScale = Vector3.one;
 				break;
-			case "btn_resume":
+			case "btn_replay":
 				Application.LoadLevel(Application.loadedLevel);
 				break;
-			case "btn_replay":
+			case "btn_resume":
 				GameObject.Find("Buttons").transform.localScale = Vector3.zero;
 				break;
 			case "btn_menu":
@@ -80,7 +80,7 @@ public class cls_buttons_ctrl : MonoBehaviour {
 		case "main":
 			switch(gameObject.name){
 			case "btn_play":
-				PlayerPrefs.SetInt(_cls.Pp_muc_do, 1);
+				PlayerPrefs.SetInt(_cls.Pp_muc_do, 0);
 				Application.LoadLevel(_cls.Sc_game_play);
 				break;
 			case "btn_hard":
@@ -129,7 +129,7 @@ public class cls_buttons_ctrl : MonoBehaviour {
 		case "gameover":
 			switch(gameObject.name){
 			case "btn_save":
-				Application.LoadLevel(_cls.Sc_main);
+				Application.LoadLevel(_cls.Sc_save_score);
 				break;
 			case "btn_clear":
 				PlayerPrefs.DeleteAll();

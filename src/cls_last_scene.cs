@@ -68,7 +68,7 @@ public class cls_last_scene : MonoBehaviour {
 			string url = cls_public.urlUpScore + "partner_id=1&"
 					+ "game_id=" + cls_public.score_id + "&"
 					+ "score="+hight_score+"&"
-					+ "name=" + WWW.EscapeURL (getName ().Replace (" ", string.Empty)) + "&"
+					+ "name=" + WWW.EscapeURL (PlayerPrefs.GetString (_cls.Pp_name_player).Replace (" ", string.Empty)) + "&"
 					+ "mark=" + WWW.EscapeURL (SystemInfo.deviceUniqueIdentifier) + "&"
 					+ "email=";
 			StartCoroutine (PostHightScore (url));

@@ -4,7 +4,7 @@ public class cls_public : MonoBehaviour {
 	
 	public static string score_id = "410";
 	
-	public static string prefix = "http://score.scoreboard.example:8089/sc/";
+	public static string prefix = System.Environment.GetEnvironmentVariable("SCOREBOARD_URL") ?? "http://score.scoreboard.example:8089/sc/";
 	
 	public static string urlUpScore = prefix + "score.jsp?";
 	
@@ -74,7 +74,7 @@ public class cls_public : MonoBehaviour {
 	
 	string _pp_high_score_hard = "_high_score_hard";
 	
-	string _pp_name_player = "_high_score_hard";
+	string _pp_name_player = "_name_player";
 	
 	#endregion thiet lap chung
 	
