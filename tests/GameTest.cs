@@ -65,5 +65,16 @@ public abstract class GameTest : IDisposable
 		foreach (string c in commands) Launcher.Do(c);
 	}
 
+	/// <summary>Each button, clicked in a fresh load of the scene, leads to its scene.</summary>
+	protected static void AssertButtonsLead(string from, params (string button, string scene)[] ways)
+	{
+		foreach (var (button, scene) in ways)
+		{
+			Load(from);
+			Do("click " + button);
+			Assert.Equal(scene, Application.loadedLevelName);
+		}
+	}
+
 	protected static string Text(string label) { return GameObject.Find(label).GetComponent<UILabel>().text; }
 }

@@ -20,12 +20,7 @@ public class MenuTests : GameTest
 		Do("click btn_play");
 		Assert.Equal("gameplay", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt(Cls.Pp_muc_do));
-		foreach (var (button, scene) in new[] { ("btn_hard", "gameplay"), ("btn_setting", "setting"), ("btn_score", "highscore") })
-		{
-			Load("main");
-			Do("click " + button);
-			Assert.Equal(scene, Application.loadedLevelName);
-		}
+		AssertButtonsLead("main", ("btn_hard", "gameplay"), ("btn_setting", "setting"), ("btn_score", "highscore"));
 		Assert.Equal(1, PlayerPrefs.GetInt(Cls.Pp_muc_do));
 	}
 
@@ -72,12 +67,7 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetInt(Cls.Pp_score_medium, 9100);
 		Load("levelup");
 		Assert.Equal(new[] { "3", "8000", "9100" }, new[] { "txt_nextlevel", "txt_targetscore", "txt_yourscore" }.Select(Text));
-		foreach (var (button, scene) in new[] { ("btn_next", "gameplay"), ("btn_replay", "gameplay"), ("btn_mainmenu", "main") })
-		{
-			Load("levelup");
-			Do("click " + button);
-			Assert.Equal(scene, Application.loadedLevelName);
-		}
+		AssertButtonsLead("levelup", ("btn_next", "gameplay"), ("btn_replay", "gameplay"), ("btn_mainmenu", "main"));
 	}
 
 	[Fact]

@@ -58,12 +58,7 @@ public class ScoreboardTests : GameTest
 		Assert.Equal("AnnLee", PlayerPrefs.GetString(Cls.Pp_name_player));
 		Assert.Equal(5000, PlayerPrefs.GetInt(Cls.Pp_high_score_hard));
 		Assert.Equal("main", Application.loadedLevelName);
-		foreach (var (button, scene) in new[] { ("btn_mainmenu", "main"), ("btn_highscore", "highscore"), ("btn_cancel", "gameover") })
-		{
-			Load("savescore");
-			Do("click " + button);
-			Assert.Equal(scene, Application.loadedLevelName);
-		}
+		AssertButtonsLead("savescore", ("btn_mainmenu", "main"), ("btn_highscore", "highscore"), ("btn_cancel", "gameover"));
 	}
 
 	[Fact]

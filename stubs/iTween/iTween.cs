@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInOutCirc, easeInOutExpo }
+	public enum EaseType { easeInOutCirc, easeInOutExpo }
 
 	string kind;
 	Vector3 from, to;
