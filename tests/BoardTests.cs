@@ -35,6 +35,11 @@ public class BoardTests : GameTest
 		return Object.FindObjectsOfType<cls_fruit_item>().Single(t => t.point.x == x && t.point.y == y).sprite.spriteName;
 	}
 
+	static string Digits()
+	{
+		return string.Concat(GameObject.Find("score").GetComponentsInChildren<UISprite>().Select(s => s.spriteName.Substring(1)));
+	}
+
 	static int Score { get { return Object.FindObjectOfType<cls_score_ctrl>()._score; } }
 
 	[Fact]
@@ -90,11 +95,11 @@ public class BoardTests : GameTest
 	{
 		NewBoard(0, 2990);
 		SetBoard((x, y) => y == 0 && x < 2 || y == 9 && x > 6 ? 3 : Checkers(x, y));
-		Assert.Equal("002990", string.Concat(GameObject.Find("score").GetComponentsInChildren<UISprite>().Select(s => s.spriteName.Substring(1))));
+		Assert.Equal("002990", Digits());
 		Assert.Equal("[abd0bc]3000[-]", Text("txt_target"));
 		Assert.Equal("1", Text("txt_stage"));
 		Do("tile 0 0", "wait 1");
-		Assert.Equal("003010", string.Concat(GameObject.Find("score").GetComponentsInChildren<UISprite>().Select(s => s.spriteName.Substring(1))));
+		Assert.Equal("003010", Digits());
 		Assert.Equal("[279feb]3000[-]", Text("txt_target"));
 	}
 
