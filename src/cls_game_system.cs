@@ -489,6 +489,7 @@ public class cls_game_system : MonoBehaviour {
         _audioSource.clip = this._sound_items[_stt];
         _audioSource.playOnAwake = false;
         _audioSource.Play();
+        Destroy(_audioSource, _audioSource.clip.length);
     }
 
     void _DefaultPlayerPrefs() {

@@ -15,7 +15,7 @@ public class cls_savescore_ctrl : MonoBehaviour {
 	}
 
 	void OnClick(){
-		if(_go_input.GetComponent<UILabel>().text.Trim() != _name && !string.IsNullOrEmpty(_name)){
+		if(_go_input.GetComponent<UILabel>().text.Trim() != _name && !string.IsNullOrEmpty(_go_input.GetComponent<UILabel>().text.Trim())){
 			_name = _go_input.GetComponent<UILabel>().text.Trim ();
 			PlayerPrefs.SetString (_cls.Pp_name_player, _name.Replace(" ", string.Empty));
 			_cls_last.UpScore ();

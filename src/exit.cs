@@ -18,11 +18,11 @@ public class exit : MonoBehaviour {
 				thoat();
 				check = 1;
 			}
-			else
-			{
-				check = 0;
-			}
 			 
+		}
+		else
+		{
+			check = 0;
 		}
 		
 	}

@@ -31,6 +31,12 @@ public class MenuTests : GameTest
 		Do("key escape");
 		Assert.Equal(new[] { "showDialogGame" }, Engine.phone);
 		Assert.Equal("main", Application.loadedLevelName);
+
+		// Pressed again, then held for several frames: one dialog a press.
+		Do("key escape");
+		Assert.Equal(2, Engine.phone.Count);
+		for (int i = 0; i < 4; i++) { Engine.Press(KeyCode.Escape); Engine.Frame(); }
+		Assert.Equal(3, Engine.phone.Count);
 	}
 
 	[Fact]

@@ -59,6 +59,13 @@ public class ScoreboardTests : GameTest
 		Assert.Equal(5000, PlayerPrefs.GetInt(Cls.Pp_high_score_hard));
 		Assert.Equal("main", Application.loadedLevelName);
 		AssertButtonsLead("savescore", ("btn_mainmenu", "main"), ("btn_highscore", "highscore"), ("btn_cancel", "gameover"));
+
+		// An input whose label starts empty takes the typed name too.
+		Engine.Load("savescore");
+		Object.FindObjectOfType<cls_savescore_ctrl>()._go_input.GetComponent<UILabel>().text = "";
+		Engine.Frame();
+		Do("type Bo", "click btn_save");
+		Assert.Contains("<name>Bo</name><score>5000</score>", TopPlayers());
 	}
 
 	[Fact]

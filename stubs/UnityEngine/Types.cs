@@ -163,7 +163,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Component { public Vector3 size; }
 
-	public class AudioClip : Object { public AudioClip(string name) { this.name = name; } }
+	public class AudioClip : Object { public float length; public AudioClip(string name) { this.name = name; } }
 
 	public static class AudioListener { public static float volume = 1; }
 
