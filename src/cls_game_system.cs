@@ -118,7 +118,7 @@ public class cls_game_system : MonoBehaviour {
                 oj_item.GetComponent<UISprite>().spriteName = "item1";
                 oj_item.GetComponent<UISprite>().depth = -3;
                 oj_item.transform.localScale = new Vector3(cellWidth / 60, cellHeight / 60);
-                oj_item.transform.localPosition = new Vector3(_pos_x, (float)x * cellHeight);
+                oj_item.transform.localPosition = new Vector3(_pos_x, x * cellHeight);
             }
         }
     }
@@ -138,7 +138,7 @@ public class cls_game_system : MonoBehaviour {
                 instance.transform.localScale = new Vector3(cellWidth / 60, cellHeight / 60);
 
                 float _pos_x = (float)(x - 4.5) * cellWidth + cellWidth / 2;
-                instance.transform.localPosition = new Vector3(_pos_x, (float)y * cellHeight);
+                instance.transform.localPosition = new Vector3(_pos_x, y * cellHeight);
 
                 if ((x+y)%2==0)
                 {

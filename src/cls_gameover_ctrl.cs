@@ -7,9 +7,9 @@ public class cls_gameover_ctrl : MonoBehaviour {
 	public void Start () {
 		int level_max = 0;
 
-		UILabel txt_best_score = GameObject.Find ("txt_bestscore").GetComponent<UILabel> () as UILabel;
-		UILabel txt_level = GameObject.Find ("txt_level").GetComponent<UILabel> () as UILabel;
-		UILabel txt_your_score=  GameObject.Find ("txt_yourscore").GetComponent<UILabel> () as UILabel;
+		UILabel txt_best_score = GameObject.Find ("txt_bestscore").GetComponent<UILabel> ();
+		UILabel txt_level = GameObject.Find ("txt_level").GetComponent<UILabel> ();
+		UILabel txt_your_score=  GameObject.Find ("txt_yourscore").GetComponent<UILabel> ();
 		// Pp_muc_do is 0 for medium and 1 for hard. Other values leave both score labels untouched
 		// and show level 0.
 		switch (PlayerPrefs.GetInt (_cls.Pp_muc_do)) {

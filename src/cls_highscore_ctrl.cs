@@ -68,7 +68,7 @@ public class cls_highscore_ctrl : MonoBehaviour {
 	
 	void LoadList() {
 		for (int i = 0; i < _dir.Count; i++) {
-			GameObject _go_new = (GameObject)NGUITools.AddChild (_go_root_grid, _go_item);
+			GameObject _go_new = NGUITools.AddChild (_go_root_grid, _go_item);
 			_go_new.name = "item" + (i + 1 + ((_stt_load - 1) * 30));
 			cls_public _class_tmp = new cls_public ();
 			if (_stt_load == 1) {

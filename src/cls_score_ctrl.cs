@@ -10,8 +10,8 @@ public class cls_score_ctrl: MonoBehaviour {
 	UILabel txt_stage;
 	// Use this for initialization
 	void Start () {
-		txt_target=(UILabel)GameObject.FindWithTag(_cls.Tag_txt_target).GetComponent<UILabel>();
-		txt_stage=(UILabel)GameObject.FindWithTag(_cls.Tag_txt_stage).GetComponent<UILabel>();
+		txt_target=GameObject.FindWithTag(_cls.Tag_txt_target).GetComponent<UILabel>();
+		txt_stage=GameObject.FindWithTag(_cls.Tag_txt_stage).GetComponent<UILabel>();
 		switch (PlayerPrefs.GetInt(_cls.Pp_muc_do)) {
 		case 0:
 			_score=PlayerPrefs.GetInt(_cls.Pp_score_medium);
