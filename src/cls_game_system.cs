@@ -179,7 +179,7 @@ public class cls_game_system : MonoBehaviour {
     }
 
     string _spriteName(TilePoint _point) {
-        return FindTile(new TilePoint(_point.x, _point.y)).sprite.spriteName;
+        return FindTile(_point).sprite.spriteName;
     }
 
     string _spriteName(TilePoint _point, int x, int y) {
@@ -201,7 +201,6 @@ public class cls_game_system : MonoBehaviour {
         _arrow_value = new Arrow_Item();
         if (a.point.x > 0 || a.point.y > 0 || a.point.x < 8 || a.point.y < 9) {
             if (_spriteName(a.point) == _spriteName(a.point, 1, 0)) {
-                cls_fruit_item right = FindTile(new TilePoint() { x = a.point.x + 1, y = a.point.y });
                 _arrow_value._right = 1;
             }
             if (_spriteName(a.point, 1, 0) == string.Empty) {
@@ -209,7 +208,6 @@ public class cls_game_system : MonoBehaviour {
             }
 
             if (_spriteName(a.point) == _spriteName(a.point, -1, 0)) {
-                cls_fruit_item left = FindTile(new TilePoint() { x = a.point.x - 1, y = a.point.y });
                 _arrow_value._left = 1;
             }
 
@@ -218,7 +216,6 @@ public class cls_game_system : MonoBehaviour {
             }
 
             if (_spriteName(a.point) == _spriteName(a.point, 0, 1)) {
-                cls_fruit_item up = FindTile(new TilePoint() { x = a.point.x, y = a.point.y + 1});
                 _arrow_value._up = 1;
             }
 
@@ -227,7 +224,6 @@ public class cls_game_system : MonoBehaviour {
             }
 
             if (_spriteName(a.point) == _spriteName(a.point, 0, -1)) {
-                cls_fruit_item down = FindTile(new TilePoint() { x = a.point.x, y = a.point.y - 1});
                 _arrow_value._down = 1;
             }
             if (_spriteName(a.point, 0, -1) == string.Empty) {
@@ -263,7 +259,6 @@ public class cls_game_system : MonoBehaviour {
     }
 
     void Select_List_Item(cls_fruit_item a) {
-        int _cout = _item_select.Count;
         if (a.point.x > 0 || a.point.y > 0 || a.point.x < 8 || a.point.y < 9) {
             if ((FindTileNext(a.point, 1, 0) != null) && a.cell.cellType == FindTileNext(a.point, 1, 0).cell.cellType && !FindTileNext(a.point, 1, 0).cell.IsEmpty) {
                 cls_fruit_item _item = FindTile(new TilePoint(){ x = a.point.x + 1, y = a.point.y});
@@ -339,7 +334,6 @@ public class cls_game_system : MonoBehaviour {
 
     void CheckItemSelect(List<cls_fruit_item> stack, float delay) {
         foreach (cls_fruit_item _item_select in stack) {
-            int _stt = (int)_item_select.cell.cellType;
             _item_select.cell.cellType = Data.TileTypes.Empty;
         }
         for (int j = 0; j < 10; j++) {
@@ -417,9 +411,8 @@ public class cls_game_system : MonoBehaviour {
         cells[_pointA.x, _pointA.y] = cells[_pointB.x, _pointB.y];
         cells[_pointB.x, _pointB.y] = c3;
 
-        Vector3 _posA1 = _posA;
         a.transform.position = _posB;
-        b.transform.position = _posA1;
+        b.transform.position = _posA;
     }
 
     IEnumerator Action_Item() {
@@ -555,7 +548,7 @@ public class cls_game_system : MonoBehaviour {
                 }
                 yield return new WaitForSeconds(2);
                     adfull();
-                    Application.LoadLevel(new cls_public().Sc_level_up);
+                    Application.LoadLevel(_cls.Sc_level_up);
                     break;
                 }
             case 1: {
@@ -563,7 +556,7 @@ public class cls_game_system : MonoBehaviour {
                     SetupAudioSource(_go_gameover, 2);
                     yield return new WaitForSeconds(2);
                     adfull();
-                    Application.LoadLevel(new cls_public().Sc_game_over);
+                    Application.LoadLevel(_cls.Sc_game_over);
                     break;
                 }
         }

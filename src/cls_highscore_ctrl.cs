@@ -28,7 +28,6 @@ public class cls_highscore_ctrl : MonoBehaviour {
 			if (hs_get.error != null) {
 				UITooltip.ShowText ("There was an error getting the high score: " + hs_get.error);
 			} else {
-				_str_total = hs_get.text;
 				_str_total = hs_get.text.Substring (hs_get.text.IndexOf ("count=")).Split ('"') [1];
 						
 				XmlDocument _doc = new XmlDocument ();

@@ -92,8 +92,7 @@ public class cls_last_scene : MonoBehaviour {
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		string str=string.Empty;		
-		str = jo.Call<string>("getEmail");        
+		string str = jo.Call<string>("getEmail");        
 		Debug.Log (str);
 		return str;
 	}
@@ -102,8 +101,7 @@ public class cls_last_scene : MonoBehaviour {
 	public static string getName(){
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		string str=string.Empty;		
-		str = jo.Call<string>("getName");        
+		string str = jo.Call<string>("getName");        
 		Debug.Log (str);
 		return str;
 	}
