@@ -34,7 +34,7 @@ public class cls_buttons_ctrl : MonoBehaviour {
 				Application.Quit();
 				break;
 			case "btn_no":
-				Application.LoadLevel("main");
+				Application.LoadLevel(_cls.Sc_main);
 				break;
 			}
 			break;
@@ -109,7 +109,7 @@ public class cls_buttons_ctrl : MonoBehaviour {
 			}
 			break;
 		case "setting":
-			GameObject _vo = GameObject.FindWithTag ("slider_volumn");
+			GameObject _vo = GameObject.FindWithTag (_cls.Tag_slider_volumn);
 			switch(gameObject.name){
 			case "btn_music":
 				if(_vo.GetComponent<UISlider>().value != 1){
@@ -119,7 +119,7 @@ public class cls_buttons_ctrl : MonoBehaviour {
 				}
 				break;
 			case "btn_mainmenu":
-				Application.LoadLevel("main");
+				Application.LoadLevel(_cls.Sc_main);
 				break;
 			case "btn_play":
 				Application.LoadLevel(_cls.Sc_game_play);

@@ -64,7 +64,7 @@ public class cls_game_system : MonoBehaviour {
 
     private List<cls_fruit_item> _item_select = new List<cls_fruit_item>();
     
-    private Cell[,] cells = new Cell[9, 10];
+    private Cell[,] cells = new Cell[Data.tileWidth, Data.tileHeight];
     
     private List<cls_fruit_item> List_count = new List<cls_fruit_item>();
     
@@ -85,8 +85,8 @@ public class cls_game_system : MonoBehaviour {
         cellHeight = cellHeight * _h_tyle;
 
         _sizeGrid = GameObject.FindWithTag("sizegrid").GetComponent<UIPanel>().GetViewSize();
-        cellWidth = _sizeGrid.x / 9;
-        cellHeight = _sizeGrid.y / 10;
+        cellWidth = _sizeGrid.x / Data.tileWidth;
+        cellHeight = _sizeGrid.y / Data.tileHeight;
         DisplayBackgroud();
         StartCoroutine(DisplayTileGrid());
         _count_item = 90;
@@ -111,8 +111,8 @@ public class cls_game_system : MonoBehaviour {
 
     public void DisplayBackgroud() {
         tiles = new List<cls_fruit_item>();
-        for (int y = 0; y < 9; y++) {
-            for (int x = 0; x < 10; x++) {
+        for (int y = 0; y < Data.tileWidth; y++) {
+            for (int x = 0; x < Data.tileHeight; x++) {
                 float _pos_x = (float)(y - 4.5) * cellWidth + cellWidth / 2;
                 GameObject oj_item = NGUITools.AddChild(grid, _go_bg);
                 oj_item.GetComponent<UISprite>().spriteName = "item1";
@@ -126,8 +126,8 @@ public class cls_game_system : MonoBehaviour {
         AudioSource _audio_source = grid.AddComponent<AudioSource>();
         _audio_source.clip = this._sound_items[1];
         tiles = new List<cls_fruit_item>();
-        for (int y = 0; y < 10; y++) {
-            for (int x = 0; x < 9; x++) {
+        for (int y = 0; y < Data.tileHeight; y++) {
+            for (int x = 0; x < Data.tileWidth; x++) {
                 cells[x, y] = new Cell();
                 cells[x, y].cellType = (Data.TileTypes)(Random.Range(0, _max_choise_item) + 1);
                 int type = (int)cells[x, y].cellType;
@@ -235,8 +235,8 @@ public class cls_game_system : MonoBehaviour {
 
     bool CheckEndGame() {
         bool check = true;
-        for (int x = 0; x < 9; x++) {
-            for (int y = 0; y < 10; y++) {
+        for (int x = 0; x < Data.tileWidth; x++) {
+            for (int y = 0; y < Data.tileHeight; y++) {
                 if (Check(FindTile(new TilePoint(x, y)))._down == 1) {
                     check = false;
                     break;
@@ -336,11 +336,11 @@ public class cls_game_system : MonoBehaviour {
         foreach (cls_fruit_item _item_select in stack) {
             _item_select.cell.cellType = Data.TileTypes.Empty;
         }
-        for (int j = 0; j < 10; j++) {
-            for (int i = 0; i < 9; i++) {
+        for (int j = 0; j < Data.tileHeight; j++) {
+            for (int i = 0; i < Data.tileWidth; i++) {
                 Cell c_1 = cells[i, j];
                 if (c_1.IsEmpty) {
-                    for (int k = j + 1; k < 10; k++) {
+                    for (int k = j + 1; k < Data.tileHeight; k++) {
                         if (!cells[i, k].IsEmpty) {
                             MovePosition(FindTile(new TilePoint(i, k)), FindTile(new TilePoint(i, j)));
                             break;
@@ -353,11 +353,11 @@ public class cls_game_system : MonoBehaviour {
     }
 
     IEnumerator SortColumn() {
-        for (int i = 0; i < 9; i++) {
+        for (int i = 0; i < Data.tileWidth; i++) {
             if (cells[i, 0].IsEmpty) {
-                for (int t = i + 1; t < 9; t++) {
+                for (int t = i + 1; t < Data.tileWidth; t++) {
                     if (!cells[t, 0].IsEmpty) {
-                        for (int j = 0; j < 10; j++) {
+                        for (int j = 0; j < Data.tileHeight; j++) {
                             MovePosition(FindTile(new TilePoint(t, j)), FindTile(new TilePoint(i, j)));
                         }
                         break;
@@ -369,8 +369,8 @@ public class cls_game_system : MonoBehaviour {
         _isDoing = false;
         if (CheckEndGame() == true) {
             int count_bonus = 90;
-            for (int i = 0; i < 9; i++) {
-                for (int j = 0; j < 10; j++) {
+            for (int i = 0; i < Data.tileWidth; i++) {
+                for (int j = 0; j < Data.tileHeight; j++) {
                     if (cells[i, j].IsEmpty) {
                         count_bonus--;
                         continue;

@@ -9,7 +9,7 @@ public class cls_setting_ctrl : MonoBehaviour {
 		if (!PlayerPrefs.HasKey (_cls.Pp_sound)) {
 			PlayerPrefs.SetFloat (_cls.Pp_sound, 1);
 		}
-		_slider_volumn = GameObject.FindWithTag ("slider_volumn");
+		_slider_volumn = GameObject.FindWithTag (_cls.Tag_slider_volumn);
 		_slider_volumn.GetComponent<UISlider> ().value = PlayerPrefs.GetFloat (_cls.Pp_sound);
 	}
 	
