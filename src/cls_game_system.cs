@@ -111,14 +111,14 @@ public class cls_game_system : MonoBehaviour {
 
     public void DisplayBackgroud() {
         tiles = new List<cls_fruit_item>();
-        for (int y = 0; y < Data.tileWidth; y++) {
-            for (int x = 0; x < Data.tileHeight; x++) {
-                float _pos_x = (float)(y - 4.5) * cellWidth + cellWidth / 2;
+        for (int x = 0; x < Data.tileWidth; x++) {
+            for (int y = 0; y < Data.tileHeight; y++) {
+                float _pos_x = (float)(x - 4.5) * cellWidth + cellWidth / 2;
                 GameObject oj_item = NGUITools.AddChild(grid, _go_bg);
                 oj_item.GetComponent<UISprite>().spriteName = "item1";
                 oj_item.GetComponent<UISprite>().depth = -3;
                 oj_item.transform.localScale = new Vector3(cellWidth / 60, cellHeight / 60);
-                oj_item.transform.localPosition = new Vector3(_pos_x, x * cellHeight);
+                oj_item.transform.localPosition = new Vector3(_pos_x, y * cellHeight);
             }
         }
     }
@@ -333,8 +333,8 @@ public class cls_game_system : MonoBehaviour {
     }
 
     void CheckItemSelect(List<cls_fruit_item> stack, float delay) {
-        foreach (cls_fruit_item _item_select in stack) {
-            _item_select.cell.cellType = Data.TileTypes.Empty;
+        foreach (cls_fruit_item _item in stack) {
+            _item.cell.cellType = Data.TileTypes.Empty;
         }
         for (int j = 0; j < Data.tileHeight; j++) {
             for (int i = 0; i < Data.tileWidth; i++) {

@@ -53,8 +53,8 @@ public class cls_highscore_ctrl : MonoBehaviour {
 	// Use this for initialization
 
 	void Awake(){
-		float _temp = GetComponent<UIPanel>().width;
-		_go_item.GetComponent<UISprite>().SetRect(0,0,_temp,(93*(429/_temp)));
+		float _width = GetComponent<UIPanel>().width;
+		_go_item.GetComponent<UISprite>().SetRect(0,0,_width,(93*(429/_width)));
 
 		_go_loading = GameObject.FindWithTag ("loading");
 		StartCoroutine (GetScores (cls_public.urlTopPlayer + _stt_load));

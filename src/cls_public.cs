@@ -537,9 +537,9 @@ public class cls_public : MonoBehaviour {
 
 
 	
-	public int _target(int _score)
+	public int _target(int _level)
 	{
-		switch(_score)
+		switch(_level)
 		{
 			case 1:
 				return 3000;
@@ -622,13 +622,13 @@ public class cls_public : MonoBehaviour {
 			case 40:
 				return 290100;
 			default:
-				return _score*5000;
+				return _level*5000;
 		}
 	}
 
-	public int _hard(int _score)
+	public int _hard(int _level)
 	{
-		switch(_score)
+		switch(_level)
 		{
 			case 1: 
 				return 1000;
@@ -661,7 +661,7 @@ public class cls_public : MonoBehaviour {
 			case 15: 
 				return 34000;
 			default :
-				return _score*2400;
+				return _level*2400;
 		}
 	}
 	#endregion cong thuc tinh diem
